@@ -1,0 +1,3 @@
+public class Headphones : Node {
+    public static int earbudCount;
+}
