@@ -22,8 +22,9 @@ public class BezierCurve : MonoBehaviour {
     public Vector3? GetPointAt (float t) {
         t *= length;
         for (int i = 1; i < points.Count; i++) {
-            if (t <= Length(i) || i == points.Count - 1) return Point(i, t / Length(i));
-            t -= Length(i);
+            float part = Length(i);
+            if (t <= part || i == points.Count - 1) return Point(i, t / part);
+            t -= part;
         }
         return null;
     }
