@@ -12,6 +12,7 @@ public class Program {
         BezierCurve curve = new GameObject("BezierCurveTemp").AddComponent<BezierCurve>();
         for (int i = 0; i < 4; i++) curve.AddPointAt(Vector3.zero);
         GameObject camera = new GameObject("Main Camera");
+        camera.AddComponent<Camera>();
         camera.AddComponent<MainCamera>().prefabs = new[] { Prefab<Node>(), Prefab<Pride>(), Prefab<Headphones>() };
         new GameObject("Timer").AddComponent<Timer>();
         return camera.AddComponent<StringGenerator>();

@@ -52,7 +52,7 @@ public static class PlayerPrefs {
     public static void SetInt (string key, int value) => prefs[key] = value;
 }
 
-//mousePosition is in world units
+//mousePosition is in screen pixels
 public static class Input {
     public static Vector3 mousePosition;
     public static bool buttonDown;
@@ -143,6 +143,13 @@ public static class Player {
         }
         foreach (MonoBehaviour m in behaviours) m.routines.RemoveAll(r => !r.MoveNext());
     }
+}
+
+//orthographic, filling a screen of pixelWidth by pixelHeight
+public class Camera : Component {
+    public float orthographicSize = 5;
+    public int pixelWidth = 800, pixelHeight = 600;
+    public Vector3 ScreenToWorldPoint (Vector3 position) => transform.position + new Vector3(position.x - pixelWidth / 2f, position.y - pixelHeight / 2f, 0) * (2 * orthographicSize / pixelHeight);
 }
 
 public class Shader { public static Shader Find (string name) => new Shader(); }

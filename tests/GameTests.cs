@@ -32,10 +32,10 @@ public class GameTests {
     public void OvertimeLastsWhileANodeIsHeld () {
         GameObject node = Open("NODE").nodeList[0];
         PlayerPrefs.SetInt("TimedScore", 3);
-        Input.mousePosition = node.transform.position;
+        Input.mousePosition = node.transform.position * 60 + new Vector3(400, 300, 0);
         Input.buttonDown = true;
         Player.Frame(60);
-        Input.mousePosition = new Vector3(9, 9, 0);
+        Input.mousePosition = new Vector3(400, 840, 0);
         Player.Frame(.5f);
         Assert.Equal(("+0.50", 9f), (Text("TimerText"), node.transform.position.y));
         Input.buttonDown = false;

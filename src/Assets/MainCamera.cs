@@ -27,7 +27,7 @@ public class MainCamera : MonoBehaviour {
     }
 
     private void Drag () {
-        Vector3 mouse = Input.mousePosition;
+        Vector3 mouse = GetComponent<Camera>().ScreenToWorldPoint(Input.mousePosition);
         if (Input.GetMouseButton(0) && !dragging) {
             heldNode = nodes.Find(node => Near(node.transform.position, mouse, .25f));
             if (heldNode) NodeScript(heldNode).drag = dragging = true;
