@@ -43,7 +43,7 @@ public class StringGenerator : MonoBehaviour {
         float handleScale = 3f;
         float diffy = DifficultyDropdown.DifficultyScale(PlayerPrefs.GetInt("Difficulty"))["curves"] / 30f;
 
-        GameObject curveObj = (GameObject)Instantiate(GameObject.Find("BezierCurveTemp"), Vector3.zero, Quaternion.identity);
+        GameObject curveObj = Instantiate(GameObject.Find("BezierCurveTemp"), Vector3.zero, Quaternion.identity);
 
         BezierCurve curve = curveObj.GetComponent<BezierCurve>();
         BezierPoint[] points = curve.GetAnchorPoints();
@@ -78,14 +78,13 @@ public class StringGenerator : MonoBehaviour {
             GameObject nodePrefab = prefabs[nodeType];
             for (int i = 0; i < expectedNumberOfNodes; i++) {
 
-                Vector3? loc = bezier.GetPointAt((float)i / (float)expectedNumberOfNodes);
+                Vector3? loc = bezier.GetPointAt((float)i / expectedNumberOfNodes);
                 if (loc == null) {
                     MainCamera.NodeScript (previousNode).EndNode ();
                     yield return null;
                 }
                 else {
-                    Vector3 position = (Vector3)loc;
-                    GameObject prefab = Instantiate(nodePrefab, position, Quaternion.identity);
+                    GameObject prefab = Instantiate(nodePrefab, (Vector3)loc, Quaternion.identity);
                     prefab.name = "node" + nodeCount;
                     MainCamera.NodeScript (prefab).NodeNumber = nodeCount;
 
