@@ -84,24 +84,24 @@ public class StringGenerator : MonoBehaviour {
                     yield return null;
                 }
                 else {
-                    GameObject prefab = Instantiate(nodePrefab, (Vector3)loc, Quaternion.identity);
-                    prefab.name = "node" + nodeCount;
-                    MainCamera.NodeScript (prefab).NodeNumber = nodeCount;
+                    GameObject node = Instantiate(nodePrefab, (Vector3)loc, Quaternion.identity);
+                    node.name = "node" + nodeCount;
+                    MainCamera.NodeScript (node).NodeNumber = nodeCount;
 
                     //looks for the first node of the headphones
                     if (nodeType == Node.Style("HEADPHONES") && n == 1 && i == 0) {
-                        prefab.GetComponent<Headphones>().previousNode = GameObject.Find("node" + branchNode);
+                        node.GetComponent<Headphones>().previousNode = GameObject.Find("node" + branchNode);
                     }
                     if (previousNode) {
-                            MainCamera.NodeScript (prefab).PreviousNode = previousNode;
+                            MainCamera.NodeScript (node).PreviousNode = previousNode;
                     }
                     if (i == expectedNumberOfNodes - 1) {
-                            MainCamera.NodeScript (prefab).EndNode();
+                            MainCamera.NodeScript (node).EndNode();
                     }
 
                     GameObject lineObject = new GameObject("line" + nodeCount);
                     LineRenderer line = lineObject.AddComponent<LineRenderer>();
-                    line.transform.parent = prefab.transform;
+                    line.transform.parent = node.transform;
                     line.startWidth = .4f;
                     line.endWidth = .4f;
                     line.material = new Material(Shader.Find("Sprites/Default"));
@@ -109,8 +109,8 @@ public class StringGenerator : MonoBehaviour {
                     line.endColor = Color.white;
                     line.numPositions = 2;
 
-                    nodeList.Add(prefab);
-                    previousNode = prefab;
+                    nodeList.Add(node);
+                    previousNode = node;
                     nodeCount++;
                     yield return null;
                 }
